@@ -1,0 +1,2 @@
+CREATE TABLE Company (AspDatabaseName NVARCHAR(100), AspLoginName NVARCHAR(100), AspPassword NVARCHAR(100));
+CREATE TABLE RFReader (Crib NVARCHAR(50), MfgModel NVARCHAR(10), IPAddress NVARCHAR(100));
