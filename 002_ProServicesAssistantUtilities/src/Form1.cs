@@ -104,7 +104,7 @@ namespace ProServicesAssistantUtilities
 
                         if (string.IsNullOrEmpty(_remoteComputer.Text))
                         {
-                            _remoteComputer.Text = "sync.example";
+                            _remoteComputer.Text = Properties.Settings.Default.SyncServer;
                         }
 
                         _remoteDb.Text = reader[0] == DBNull.Value ? string.Empty : Password.Decrypt((string)reader[0]);
@@ -161,13 +161,13 @@ namespace ProServicesAssistantUtilities
 
         private void _connectionTest1433_Click(object sender, EventArgs e)
         {
-            string connectionString = "Server=sync.example;User Id=<sync-test-user>;Password=<sync-test-password>;Database=<sync-test-database>";
+            string connectionString = "Server=" + Properties.Settings.Default.SyncServer + ";User Id=<sync-test-user>;Password=<sync-test-password>;Database=<sync-test-database>";
             TestConnection(connectionString);
         }
 
         private void _connectionTest80_Click(object sender, EventArgs e)
         {
-            string connectionString = "Server=sync80.example,80;User Id=<sync-test-user>;Password=<sync-test-password>;Database=<sync-test-database>";
+            string connectionString = "Server=" + Properties.Settings.Default.SyncServer80 + ";User Id=<sync-test-user>;Password=<sync-test-password>;Database=<sync-test-database>";
             TestConnection(connectionString);
         }
 

@@ -165,10 +165,7 @@ class Session(socketserver.BaseRequestHandler):
             if kind == 0x12:
                 self.send(self.prelogin())
             elif kind == 0x10:
-                reply = self.login(message)
-                self.send(reply)
-                if self.db is None:
-                    break
+                self.send(self.login(message))
             elif kind == 0x01 and self.db:
                 self.send(self.batch(message))
             elif kind == 0x03 and self.db:
@@ -196,13 +193,13 @@ class Session(socketserver.BaseRequestHandler):
                 data = bytes((((b ^ 0xA5) << 4) & 0xF0) | ((b ^ 0xA5) >> 4) for b in data)
             return data.decode('utf-16-le')
         user, password, database = field(40), field(44, True), field(68) or self.server.databases[0]
+        failed = error(18456, 1, 14, "Login failed for user '%s'." % user) + done(0xFD, 0x02)
         if self.server.logins.get(user.lower()) != password:
-            return error(18456, 1, 14, "Login failed for user '%s'." % user) + done(0xFD, 0x02)
+            return failed
         database = dict((d.lower(), d) for d in self.server.databases).get(database.lower(), database)
         path = os.path.join(self.server.data, database + '.sqlite')
         if not os.path.exists(path):
-            return (error(4060, 1, 11, 'Cannot open database "%s" requested by the login. The login failed.' % database)
-                    + done(0xFD, 0x02))
+            return error(4060, 1, 11, 'Cannot open database "%s" requested by the login. The login failed.' % database) + failed
         self.db = sqlite3.connect(path, isolation_level=None, check_same_thread=False)
         ack = bytes([1]) + bytes([0x74, 0x00, 0x00, 0x04]) + b_varchar('sqlserver stand-in') + bytes([14, 0, 0, 0])
         return (env_change(1, b_varchar(database), b_varchar('master'))
@@ -218,7 +215,7 @@ class Session(socketserver.BaseRequestHandler):
         reader = Reader(message)
         reader.take(reader.unpack('I')[0] - 4)
         size = reader.unpack('H')[0]
-        name = 'sp_executesql' if size == 0xFFFF and reader.unpack('H')[0] == 10 else reader.take(size * 2).decode('utf-16-le') if size != 0xFFFF else '?'
+        name = reader.take(size * 2).decode('utf-16-le') if size != 0xFFFF else {10: 'sp_executesql'}.get(reader.unpack('H')[0], '?')
         reader.take(2)
         values = []
         try:
@@ -234,8 +231,8 @@ class Session(socketserver.BaseRequestHandler):
 
     def run(self, sql, params, token, tail):
         """Runs each statement; returns rows as NVARCHAR with a DONE token (token) each, then tail."""
-        reply = b''
         statements = split_statements(sql)
+        reply = b'' if statements else done(token, 0x01 if tail else 0)
         for index, statement in enumerate(statements):
             more = 0x01 if index < len(statements) - 1 or tail else 0
             try:

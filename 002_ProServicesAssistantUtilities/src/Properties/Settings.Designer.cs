@@ -9,5 +9,23 @@ namespace ProServicesAssistantUtilities.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("sync.example")]
+        public string SyncServer {
+            get {
+                return ((string)(this["SyncServer"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("sync80.example,80")]
+        public string SyncServer80 {
+            get {
+                return ((string)(this["SyncServer80"]));
+            }
+        }
     }
 }
