@@ -68,8 +68,8 @@ namespace IntelliportDllTester
 		{
 			//get connection string
 			RegistryKey rkPaths;
-			// An empty machine name opens this computer's LocalMachine hive.
-			RegistryKey rkLocalMachine = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine,"");
+			// Opens this computer's LocalMachine hive in its default view.
+			RegistryKey rkLocalMachine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,RegistryView.Default);
 
 			int size;
 			size = IntPtr.Size;
