@@ -20,11 +20,12 @@ namespace Tests
         static Tester Loaded()
         {
             const string PathsKey = @"HKEY_LOCAL_MACHINE\Software\Wow6432Node\Dralanix\Paths";
-            Registry.SetValue(PathsKey, "SERVER", "127.0.0.1," + Env("SQL_PORT"));
-            Registry.SetValue(PathsKey, "DATABASENAME", Env("SQL_DATABASE"));
-            Registry.SetValue(PathsKey, "LOGIN", Env("SQL_USER"));
-            Registry.SetValue(PathsKey, "PASSWORD", ProServicesAssistantTests.Encrypt(Env("SQL_PASSWORD")));
-            using (var cs = new SqlConnection("Data Source=127.0.0.1," + Env("SQL_PORT") + ";Initial Catalog=" + Env("SQL_DATABASE") + ";User ID=" + Env("SQL_USER") + ";Password=" + Env("SQL_PASSWORD")))
+            string server = "127.0.0.1," + Env("SQLSERVER_PORT");
+            Registry.SetValue(PathsKey, "SERVER", server);
+            Registry.SetValue(PathsKey, "DATABASENAME", "Local");
+            Registry.SetValue(PathsKey, "LOGIN", "sa");
+            Registry.SetValue(PathsKey, "PASSWORD", ProServicesAssistantTests.Encrypt("pass 1"));
+            using (var cs = new SqlConnection("Data Source=" + server + ";Initial Catalog=Local;User ID=sa;Password=pass 1"))
             {
                 cs.Open();
                 new SqlCommand("DELETE FROM RFReader", cs).ExecuteNonQuery();
