@@ -13,8 +13,8 @@ namespace Tests
     public class IntelliportDllTesterTests
     {
         static string Env(string name) { return Environment.GetEnvironmentVariable(name); }
-        static readonly string MotoReader = "127.0.0.1:" + Env("READER_M_PORT");
-        static readonly string ImpinjReader = "127.0.0.1:" + Env("READER_I_PORT");
+        static readonly string ReaderM = "127.0.0.1:" + Env("READER_M_PORT");
+        static readonly string ReaderI = "127.0.0.1:" + Env("READER_I_PORT");
 
         // Seeds the key the 64-bit tester reads and one RFReader row per station, then loads the form.
         static Tester Loaded()
@@ -29,7 +29,7 @@ namespace Tests
             {
                 cs.Open();
                 new SqlCommand("DELETE FROM RFReader", cs).ExecuteNonQuery();
-                foreach (string[] row in new[] { new[] { "101", "M", MotoReader }, new[] { "102", "I", ImpinjReader }, new[] { "103", "X", "127.0.0.1:1" } })
+                foreach (string[] row in new[] { new[] { "101", "M", ReaderM }, new[] { "102", "I", ReaderI }, new[] { "103", "X", "127.0.0.1:1" } })
                 {
                     var insert = new SqlCommand("INSERT INTO RFReader (Crib, MfgModel, IPAddress) VALUES (@Crib, @MfgModel, @IPAddress)", cs);
                     insert.Parameters.AddWithValue("@Crib", row[0]);
@@ -102,16 +102,16 @@ namespace Tests
                 Choose(form, "101");
                 Reach.Click(form, "btnGreenLightOn_Click");
                 Reach.Click(form, "btnRedLightOn_Click");
-                Assert.Equal("OK red=on green=on", Lights(MotoReader));
+                Assert.Equal("OK red=on green=on", Lights(ReaderM));
                 Reach.Click(form, "btnGreenLightOff_Click");
-                Assert.Equal("OK red=on green=off", Lights(MotoReader));
+                Assert.Equal("OK red=on green=off", Lights(ReaderM));
                 Reach.Click(form, "btnRedLightOff_Click");
-                Assert.Equal("OK red=off green=off", Lights(MotoReader));
+                Assert.Equal("OK red=off green=off", Lights(ReaderM));
                 Choose(form, "102");
                 Reach.Click(form, "btnRedLightOn_Click");
-                Assert.StartsWith("OK red=on", Lights(ImpinjReader));
+                Assert.StartsWith("OK red=on", Lights(ReaderI));
                 Reach.Click(form, "btnRedLightOff_Click");
-                Assert.StartsWith("OK red=off", Lights(ImpinjReader));
+                Assert.StartsWith("OK red=off", Lights(ReaderI));
             }
         }
 
