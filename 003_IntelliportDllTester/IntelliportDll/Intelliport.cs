@@ -26,12 +26,12 @@ namespace IntelliportDll
 
 		public void lightMoto(string station, bool on, bool red)
 		{
-			Send(station, "LIGHT " + (red ? "RED" : "GREEN") + (on ? " ON" : " OFF"));
+			Send(station, LightCommand(on, red));
 		}
 
 		public void lightImpinj(string station, bool on, bool red)
 		{
-			Send(station, "LIGHT " + (red ? "RED" : "GREEN") + (on ? " ON" : " OFF"));
+			Send(station, LightCommand(on, red));
 		}
 
 		public string readMoto(string station)
@@ -42,6 +42,11 @@ namespace IntelliportDll
 		public string readImpinj(string station)
 		{
 			return Send(station, "READ");
+		}
+
+		private static string LightCommand(bool on, bool red)
+		{
+			return "LIGHT " + (red ? "RED" : "GREEN") + (on ? " ON" : " OFF");
 		}
 
 		private string Send(string station, string command)
