@@ -88,6 +88,10 @@ namespace Tests
             Assert.Equal(Label + "Ann Lee\nNorthwind\n12 Main Street\nSpringfield\n" + Label + "Carl Berg\n4 Oak Road\n", printed);
             Assert.Empty(shown.Messages);
 
+            Selection withList = Select(Ann());
+            withList.Insert(0, new object());
+            Assert.Equal(Label + "Ann Lee\nNorthwind\n12 Main Street\nSpringfield\n", Printed(() => Addin.PrintSelectedContacts(withList), out shown));
+
             Assert.Equal("", Printed(() => Addin.PrintSelectedContacts(new Selection()), out shown));
             Assert.Equal(new[] { Resources.IDS_ERR_NOSELECTION }, shown.Messages);
         }

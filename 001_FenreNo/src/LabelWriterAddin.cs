@@ -585,9 +585,14 @@ namespace FenreNo
             {
                 string strData = "";
                 IDataFormat dataFormat = _dymoAddin.Configuration.DataFormat;
-                // The foreach casts every selected item to ContactItem.
-                foreach (Outlook.ContactItem contact in selection)
+                // Items that are not contacts, such as distribution lists, are skipped.
+                foreach (object item in selection)
                 {
+                    Outlook.ContactItem contact = item as Outlook.ContactItem;
+                    if (contact == null)
+                    {
+                        continue;
+                    }
                     if (dataFormat != null)
                     {
                         strData = GetFormattedContactData(dataFormat, contact);

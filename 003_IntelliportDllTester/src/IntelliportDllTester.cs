@@ -92,25 +92,30 @@ namespace IntelliportDllTester
 			// The registry holds the password in encoded form. Only the decoded value goes into
 			// the connection string.
 			string acpass = iport.decryptAC(acode);
+			rkPaths.Close();
+			rkLocalMachine.Close();
 
 			ConnString = "Data Source="+ acserver + ";Initial Catalog="+acdatabase+";Persist Security Info=True;User ID="+ aclogin+";Password="+acpass+";Connect Timeout=90";
 
 			
-			SqlConnection cs = new SqlConnection(ConnString);
-			SqlCommand command = new SqlCommand("SELECT Crib FROM RFReader", cs);
-			cs.Open();
-			SqlDataReader reader = command.ExecuteReader();
-
-			if(reader.HasRows)
+			// Disposing the connection closes it and its reader, also when the query or a read throws.
+			using(SqlConnection cs = new SqlConnection(ConnString))
 			{
-				while(reader.Read())
+				SqlCommand command = new SqlCommand("SELECT Crib FROM RFReader", cs);
+				cs.Open();
+				SqlDataReader reader = command.ExecuteReader();
+
+				if(reader.HasRows)
 				{
-					// Each Crib value must be a non-null string for GetString to succeed.
-					cbxStations.Items.Add(reader.GetString(0));
+					while(reader.Read())
+					{
+						// Each Crib value must be a non-null string for GetString to succeed.
+						cbxStations.Items.Add(reader.GetString(0));
+					}
 				}
+				reader.Close();
+				cs.Close();
 			}
-			reader.Close();
-			cs.Close();
 			
 
 		}
