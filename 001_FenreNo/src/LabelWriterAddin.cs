@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using DymoAddinUI;
 using Outlook = Microsoft.Office.Interop.Outlook;
-using LabelWriterAddin = FenreNo.LabelWriterAddin;
 using FenreNo.Properties;
 
 namespace FenreNo
@@ -63,11 +62,7 @@ namespace FenreNo
         private const string ctLastNameField = "Last Name";
         private const string ctMailingAddressField = "Mailing Address";
         private const string ctMailingCityField = "Mailing City";
-        /// <summary>
-        /// The constant is named CountryRegion but its text is "Mailing Country". Formats match on
-        /// the text, not on the constant name.
-        /// </summary>
-        private const string ctMailingCountryRegionField = "Mailing Country";
+        private const string ctMailingCountryField = "Mailing Country";
         private const string ctMailingPOBoxField = "Mailing PO Box";
         private const string ctMailingPostalCodeField = "Mailing Postal Code";
         private const string ctMailingStateField = "Mailing State";
@@ -388,7 +383,7 @@ namespace FenreNo
                 case ctMailingCityField:
                     result = contact.MailingAddressCity;
                     break;
-                case ctMailingCountryRegionField:
+                case ctMailingCountryField:
                     result = contact.MailingAddressCountry;
                     break;
                 case ctMailingPOBoxField:
@@ -871,7 +866,7 @@ namespace FenreNo
                 config.AddDataFormatFieldName(ctLastNameField);
                 config.AddDataFormatFieldName(ctMailingAddressField);
                 config.AddDataFormatFieldName(ctMailingCityField);
-                config.AddDataFormatFieldName(ctMailingCountryRegionField);
+                config.AddDataFormatFieldName(ctMailingCountryField);
                 config.AddDataFormatFieldName(ctMailingPOBoxField);
                 config.AddDataFormatFieldName(ctMailingStateField);
                 config.AddDataFormatFieldName(ctMailingStreetAddressField);
