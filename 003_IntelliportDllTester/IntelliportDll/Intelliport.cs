@@ -72,11 +72,11 @@ namespace IntelliportDll
 			RegistryKey rkPaths = rkLocalMachine.OpenSubKey(IntPtr.Size == 4 ? @"Software\Dralanix\Paths" : @"Software\Wow6432Node\Dralanix\Paths");
 			string ConnString = "Data Source=" + rkPaths.GetValue("SERVER") + ";Initial Catalog=" + rkPaths.GetValue("DATABASENAME") + ";Persist Security Info=True;User ID=" + rkPaths.GetValue("LOGIN") + ";Password=" + decryptAC(rkPaths.GetValue("PASSWORD").ToString()) + ";Connect Timeout=90";
 
-			using (SqlConnection cs = new SqlConnection(ConnString))
+			using (SqlConnection connection = new SqlConnection(ConnString))
 			{
-				SqlCommand command = new SqlCommand("SELECT IPAddress FROM RFReader WHERE Crib = @Crib", cs);
+				SqlCommand command = new SqlCommand("SELECT IPAddress FROM RFReader WHERE Crib = @Crib", connection);
 				command.Parameters.AddWithValue("@Crib", station);
-				cs.Open();
+				connection.Open();
 				return command.ExecuteScalar().ToString();
 			}
 		}

@@ -71,14 +71,10 @@ namespace IntelliportDllTester
 			// Opens this computer's LocalMachine hive in its default view.
 			RegistryKey rkLocalMachine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,RegistryView.Default);
 
-			int size;
-			size = IntPtr.Size;
-
-			string[] paths = new string[3];
 			string registryKey="";
 			// A 32-bit process has a 4-byte IntPtr and reads the key directly. A 64-bit process
 			// reads the Wow6432Node copy, where 32-bit installs keep their settings.
-			if(size == 4)
+			if(IntPtr.Size == 4)
 				registryKey = @"Software\Dralanix\Paths";
 			else
 				registryKey = @"Software\Wow6432Node\Dralanix\Paths";
@@ -99,10 +95,10 @@ namespace IntelliportDllTester
 
 			
 			// Disposing the connection closes it and its reader, also when the query or a read throws.
-			using(SqlConnection cs = new SqlConnection(ConnString))
+			using(SqlConnection connection = new SqlConnection(ConnString))
 			{
-				SqlCommand command = new SqlCommand("SELECT Crib FROM RFReader", cs);
-				cs.Open();
+				SqlCommand command = new SqlCommand("SELECT Crib FROM RFReader", connection);
+				connection.Open();
 				SqlDataReader reader = command.ExecuteReader();
 
 				if(reader.HasRows)
@@ -114,7 +110,7 @@ namespace IntelliportDllTester
 					}
 				}
 				reader.Close();
-				cs.Close();
+				connection.Close();
 			}
 			
 
@@ -123,13 +119,13 @@ namespace IntelliportDllTester
 		private void cbxStations_SelectionChangeCommitted(object sender, System.EventArgs e)
 		{
 			//select the reader type
-			SqlConnection cs = new SqlConnection(ConnString);
-			SqlCommand command = new SqlCommand("SELECT MfgModel FROM RFReader WHERE Crib = @Crib", cs);
+			SqlConnection connection = new SqlConnection(ConnString);
+			SqlCommand command = new SqlCommand("SELECT MfgModel FROM RFReader WHERE Crib = @Crib", connection);
 			command.Parameters.AddWithValue("@Crib", cbxStations.SelectedItem.ToString());
-			cs.Open();
+			connection.Open();
 
 				string MfgModel=command.ExecuteScalar().ToString();
-				cs.Close();
+				connection.Close();
 
 
 					
@@ -193,7 +189,6 @@ namespace IntelliportDllTester
 		{
 			
 			string[] tags;
-			string tag;
 			if(rbMoto.Checked)
 			{
 				string Moto = iport.readMoto(cbxStations.SelectedItem.ToString());
@@ -201,9 +196,8 @@ namespace IntelliportDllTester
 				tags = Moto.Split(',');
 				
 
-				foreach(string l in tags)
+				foreach(string tag in tags)
 				{
-					tag=l;
 					// Each comma-separated item goes on its own line after any text already in the
 					// box. For example, "A,B" adds the lines A and B, and an empty reply adds one
 					// blank line.
@@ -218,9 +212,8 @@ namespace IntelliportDllTester
 				tags = Impinj.Split(',');
 				
 
-				foreach(string l in tags)
+				foreach(string tag in tags)
 				{
-					tag=l;
 					txtTags.Text = txtTags.Text+tag+Environment.NewLine;
 				}
 	
