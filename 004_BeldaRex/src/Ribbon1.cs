@@ -355,7 +355,6 @@ namespace BeldaRex
             Window activeWindow = ThisAddIn.HostApplication.ActiveWindow;
             if (activeWindow != null)
             {
-                _ = ThisAddIn.HostApplication.ActiveDocument;
                 Selection selection = activeWindow.Selection;
                 if (selection != null)
                 {
@@ -386,34 +385,33 @@ namespace BeldaRex
         /// </summary>
         private string FormatAddressText(string oldText, string newText)
         {
-            string s = oldText;
             string whitespace = " \t\r\n\r";
             string prefix = "";
             string suffix = "";
 
             // find where the text actually starts and assign it to newText
-            for (int i = 0; i < s.Length; i++)
+            for (int i = 0; i < oldText.Length; i++)
             {
-                if (whitespace.IndexOf(s[i]) < 0)
+                if (whitespace.IndexOf(oldText[i]) < 0)
                 {
                     break;
                 }
                 else
                 {
-                    prefix += s[i];
+                    prefix += oldText[i];
                 }
             }
 
             // find where text ends and tack it to the suffix
-            for (int i = s.Length - 1; i >= 0; i--)
+            for (int i = oldText.Length - 1; i >= 0; i--)
             {
-                if (whitespace.IndexOf(s[i]) < 0)
+                if (whitespace.IndexOf(oldText[i]) < 0)
                 {
                     break;
                 }
                 else
                 {
-                    suffix = s[i] + suffix;
+                    suffix = oldText[i] + suffix;
                 }
             }
 
@@ -601,11 +599,9 @@ namespace BeldaRex
             // find an address list to print, and insufficient QuickPrint config
             // parameters we would be throwing exceptions without anything to
             // use for address info ;)
-            bool bRet;
             // A false result stops here with a message, so PrintAddressList is never reached from
             // this method with an empty list.
-            bRet = AddAddressFromDocument(true);
-            if (bRet)
+            if (AddAddressFromDocument(true))
             {
                 if (AddinUI != null)
                 {
